@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// Polls Gift.txt once a second. Each line names a gift or event, counts are tallied, actions are
-/// fired, and then the file is emptied.
+/// fired, and then the lines read are removed from the file.
 /// </summary>
 public class GiftSystem : MonoBehaviour
 {
@@ -67,8 +68,8 @@ public class GiftSystem : MonoBehaviour
         timePassed += Time.deltaTime;
         if (timePassed > 1)
         {
-          // The file is read again on every poll. Lines written between this read and the later
-          // WriteAllText are lost.
+          // The file is read again on every poll. Lines written after this read stay in the file
+          // for the next poll.
           Lines = File.ReadAllLines(filepath);
           LoopThroughGifts();
         timePassed =0;
@@ -229,8 +230,8 @@ public class GiftSystem : MonoBehaviour
       {
         elon.Punch();
       }
-      // Empties the file so the same lines are not counted again on the next poll.
-      File.WriteAllText(filepath, ""); }
+      // Removes the lines read so they are not counted again; lines appended since stay.
+      File.WriteAllLines(filepath, File.ReadAllLines(filepath).Skip(Lines.Length)); }
     }
     public void Resetgifts()
     {

@@ -73,6 +73,22 @@ public class GameTests
         Player.Frame(1.5f);
         Assert.Equal(0.98f, elon.health.fillAmount, 4);
         Assert.Equal("", File.ReadAllText(giftFile));
+        // The bridge appends a gift while the poll is firing moves: it waits for the next poll.
+        Console.SetOut(new Bridge());
+        File.WriteAllText(giftFile, "Rose\n");
+        Player.Frame(1.5f);
+        Assert.Equal("Rose", File.ReadAllText(giftFile).Trim());
+    }
+
+    /// <summary>
+    /// The bridge program's part: appends a gift line to Gift.txt when Mark's punch shows.
+    /// </summary>
+    class Bridge : StringWriter
+    {
+        public override void WriteLine(string value)
+        {
+            if (value.StartsWith("Mark: Punch")) File.AppendAllText(Application.dataPath + "/Gift.txt", "Rose\n");
+        }
     }
 
     [Fact]
