@@ -58,7 +58,7 @@ public class GiftSystem : MonoBehaviour
     void Start()
     {
         filepath = Application.dataPath + "/Gift.txt";
-        path.text = filepath.ToString();
+        path.text = filepath;
     }
 
     // Update is called once per frame
