@@ -71,43 +71,43 @@ namespace TikTokLiveUnity.Manager
           // instant KO.
           if (Input.GetKeyDown(KeyCode.Q))
         {
-            SpawnDynamic("Elon",1);
+            PlayMove("Elon",1);
         }
         if (Input.GetKeyDown(KeyCode.W))
         {
-            SpawnDynamic("Mark",1);
+            PlayMove("Mark",1);
         }
           if (Input.GetKeyDown(KeyCode.E))
         {
-            SpawnDynamic("Elon",2);
+            PlayMove("Elon",2);
         }
         if (Input.GetKeyDown(KeyCode.R))
         {
-            SpawnDynamic("Mark",2);
+            PlayMove("Mark",2);
         }
           if (Input.GetKeyDown(KeyCode.T))
         {
-            SpawnDynamic("Elon",3);
+            PlayMove("Elon",3);
         }
         if (Input.GetKeyDown(KeyCode.Y))
         {
-            SpawnDynamic("Mark",3);
+            PlayMove("Mark",3);
         }
           if (Input.GetKeyDown(KeyCode.U))
         {
-            SpawnDynamic("Elon",4);
+            PlayMove("Elon",4);
         }
         if (Input.GetKeyDown(KeyCode.I))
         {
-            SpawnDynamic("Mark",4);
+            PlayMove("Mark",4);
         }
           if (Input.GetKeyDown(KeyCode.O))
         {
-            SpawnDynamic("Elon",5);
+            PlayMove("Elon",5);
         }
         if (Input.GetKeyDown(KeyCode.P))
         {
-            SpawnDynamic("Mark",5);
+            PlayMove("Mark",5);
         }
         }
 
@@ -187,32 +187,32 @@ namespace TikTokLiveUnity.Manager
     }
 
     /// <summary>
-    /// Number picks the move: 1 punch, 2 kick, 3 uppercut, 4 combo, 5 KO. Any other Type or Number
-    /// does nothing.
+    /// The fighter named plays the move: 1 punch, 2 kick, 3 uppercut, 4 combo, 5 KO. Any other
+    /// fighter or move does nothing.
     /// </summary>
-    void SpawnDynamic(string Type, int Number)
+    void PlayMove(string fighter, int move)
     {
-        switch (Type)
+        switch (fighter)
         {
             case "Elon":
                 {
-                    if (Number == 1)
+                    if (move == 1)
                     {
                         elon.Punch();
                     }
-                    else if (Number == 2)
+                    else if (move == 2)
                     {
                         elon.Kick();
                     }
-                    else if (Number == 3)
+                    else if (move == 3)
                     {
                         elon.UpperCut();
                     }
-                    else if (Number == 4)
+                    else if (move == 4)
                     {
                         elon.ComboPunch();
                     }
-                    else if (Number == 5)
+                    else if (move == 5)
                     {
                         elon.KO();
                     }
@@ -220,23 +220,23 @@ namespace TikTokLiveUnity.Manager
                 break;
             case "Mark":
                 {
-                    if (Number == 1)
+                    if (move == 1)
                     {
                         mark.Punch();
                     }
-                    else if (Number == 2)
+                    else if (move == 2)
                     {
                         mark.Kick();
                     }
-                    else if (Number == 3)
+                    else if (move == 3)
                     {
                         mark.UpperCut();
                     }
-                    else if (Number == 4)
+                    else if (move == 4)
                     {
                         mark.ComboPunch();
                     }
-                    else if (Number == 5)
+                    else if (move == 5)
                     {
                         mark.KO();
                     }
@@ -320,63 +320,63 @@ namespace TikTokLiveUnity.Manager
            if (gift.Gift.Name.ToLower() == "rose")
            {
 
-               SpawnDynamic("Elon", 1);
+               PlayMove("Elon", 1);
 
           }
           else if (gift.Gift.Name.ToLower() == "tiktok")
           {
 
-              SpawnDynamic("Mark", 1);
+              PlayMove("Mark", 1);
 
           }
           if (gift.Gift.Name.ToLower() == "finger heart")
           {
 
-              SpawnDynamic("Elon", 2);
+              PlayMove("Elon", 2);
 
           }
           else if (gift.Gift.Name.ToLower() == "mic")
           {
 
-              SpawnDynamic("Mark", 2);
+              PlayMove("Mark", 2);
 
           }
           else if (gift.Gift.Name.ToLower() == "gamepad")
           {
 
-              SpawnDynamic("Elon", 3);
+              PlayMove("Elon", 3);
 
           }
           else if (gift.Gift.Name.ToLower() == "lollipop")
           {
 
-              SpawnDynamic("Mark", 3);
+              PlayMove("Mark", 3);
 
           }
 
           else if (gift.Gift.Name.ToLower() == "treasure chest")
           {
 
-              SpawnDynamic("Elon", 4);
+              PlayMove("Elon", 4);
 
           }
           else if (gift.Gift.Name.ToLower() == "game controller")
           {
 
-              SpawnDynamic("Mark", 4);
+              PlayMove("Mark", 4);
 
           }
 
           else if (gift.Gift.Name.ToLower() == "golden sports car")
           {
 
-              SpawnDynamic("Elon", 5);
+              PlayMove("Elon", 5);
 
           }
           else if (gift.Gift.Name.ToLower() == "lion")
           {
 
-              SpawnDynamic("Mark", 5);
+              PlayMove("Mark", 5);
 
           }
 
