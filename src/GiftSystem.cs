@@ -106,7 +106,7 @@ public class GiftSystem : MonoBehaviour
           }
           else if(gift.ToLower().Trim() =="gamepad")
           {
-            // Weighted gifts add 2, 5 or 20, but DoSomething only checks whether each count is at
+            // Weighted gifts add 2, 5 or 20, but FireMoves only checks whether each count is at
             // least 1.
             gamepad = gamepad + 2;
           }
@@ -147,7 +147,7 @@ public class GiftSystem : MonoBehaviour
           }
 
         }
-        DoSomething();
+        FireMoves();
         Resetgifts();
 }
     /// <summary>
@@ -155,7 +155,7 @@ public class GiftSystem : MonoBehaviour
     /// from each gift chain. Which action runs follows the order of the else-if chain, not the
     /// counts.
     /// </summary>
-    public void DoSomething()
+    public void FireMoves()
     {
       // When the file is empty, nothing runs and the file is not rewritten.
       if (Lines.Length > 0)
