@@ -34,7 +34,7 @@ public class Elon : MonoBehaviour
     /// Remaining health as a fraction, where 1 is full and 0 is empty. It is mirrored into
     /// health.fillAmount.
     /// </summary>
-    float inthealth = 1;
+    float healthLeft = 1;
 
     private void Start()
     {
@@ -88,7 +88,7 @@ public class Elon : MonoBehaviour
     public void KO()
     {
       health.fillAmount = 1;
-      inthealth = 1;
+      healthLeft = 1;
       // Defeat also calls the opponent's Victory, so Victory runs twice here. The later "Knocked
       // Out 2" call replaces the "Defeat" clip.
       Defeat();
@@ -169,13 +169,13 @@ public class Elon : MonoBehaviour
       {
         KO();
         health.fillAmount = 1;
-        inthealth = 1;
+        healthLeft = 1;
         
       }
       else
       {
-        inthealth = inthealth - IncreaseDamage;
-        health.fillAmount = inthealth;
+        healthLeft = healthLeft - IncreaseDamage;
+        health.fillAmount = healthLeft;
       }
     }
     /// <summary>

@@ -32,7 +32,7 @@ public class Mark : MonoBehaviour
         /// <summary>
         /// Health fraction from 1 down toward 0. It is mirrored into health.fillAmount.
         /// </summary>
-        float inthealth = 1;
+        float healthLeft = 1;
     // Start is called before the first frame update
     void Start()
     {
@@ -83,7 +83,7 @@ public class Mark : MonoBehaviour
     public void KO()
     {
         health.fillAmount = 1;
-        inthealth = 1;
+        healthLeft = 1;
       Defeat();
       Markscore = Markscore + 1;
       score.text = Markscore.ToString();
@@ -158,13 +158,13 @@ public class Mark : MonoBehaviour
       {
         KO();
         health.fillAmount = 1;
-        inthealth = 1;
+        healthLeft = 1;
         
       }
       else
       {
-        inthealth = inthealth - IncreaseDamage;
-        health.fillAmount = inthealth;
+        healthLeft = healthLeft - IncreaseDamage;
+        health.fillAmount = healthLeft;
       }
     }
     public void DISABLECOLL()
