@@ -163,8 +163,8 @@ public class Elon : MonoBehaviour
     public void Damage()
     {
       anim.Play("Damage "+UnityEngine.Random.Range(1,3));
-      // This is an exact float comparison. 1 minus repeated 0.03 or 0.04 steps may land below zero
-      // without ever equalling 0, and then KO is never reached.
+      // This is an exact float comparison. fillAmount is clamped to 0..1, so once healthLeft falls
+      // below zero the bar reads exactly 0 and the next hit is a KO.
       if (health.fillAmount == 0)
       {
         KO();

@@ -160,7 +160,7 @@ public class GiftSystem : MonoBehaviour
       // When the file is empty, nothing runs and the file is not rewritten.
       if (Lines.Length > 0)
       {
-      // Needs 5 likes within a single poll. The like count is not cleared in Resetgifts, so likes
+      // Needs 5 likes. The like count is not cleared in Resetgifts, so likes
       // below 5 carry over to later polls.
       if(like >= 5 && boolmark == false)
       {

@@ -148,8 +148,8 @@ public class Mark : MonoBehaviour
       anim.Play("Uppercut");
     }
     /// <summary>
-    /// A KO happens only when a hit arrives while the bar is exactly 0. Below zero, the health
-    /// keeps going negative instead.
+    /// A KO happens only when a hit arrives while the bar is exactly 0. healthLeft can go below
+    /// zero, but the bar is clamped to 0, so the next hit is then a KO.
     /// </summary>
     public void Damage()
     {
