@@ -14,7 +14,7 @@ public class GameTests
 {
     readonly StringWriter screen = new StringWriter();
     readonly StringWriter errors = new StringWriter();
-    readonly string giftFile = Application.dataPath + "/Gift.txt";
+    static readonly string giftFile = Application.dataPath + "/Gift.txt";
     readonly string prefsFile = Application.dataPath + "/PlayerPrefs.txt";
     readonly GameObject scripts2;
     readonly GiftSystem gifts;
@@ -87,7 +87,7 @@ public class GameTests
     {
         public override void WriteLine(string value)
         {
-            if (value.StartsWith("Mark: Punch")) File.AppendAllText(Application.dataPath + "/Gift.txt", "Rose\n");
+            if (value.StartsWith("Mark: Punch")) File.AppendAllText(giftFile, "Rose\n");
         }
     }
 
